@@ -43,12 +43,12 @@ public class FadeInOut : MonoBehaviour
         {
             if (text != null)
             {
-                text.color = new Color(1, 1, 1, Mathf.SmoothDamp(0, 1, ref fadeSpeed, fadeTime));
+                text.color = new Color(1, 1, 1, 1 - fadeInTimer / fadeTime);
             }
 
             if (bubble != null)
             {
-                bubble.color = new Color(1, 1, 1, Mathf.SmoothDamp(0, 0, ref fadeSpeed, fadeTime));
+                bubble.color = new Color(1, 1, 1, 1 - fadeInTimer / fadeTime);
             }
 
             fadeInTimer -= Time.deltaTime;
@@ -70,12 +70,12 @@ public class FadeInOut : MonoBehaviour
         {
             if (text != null)
             {
-                text.color = new Color(1, 1, 1, Mathf.SmoothDamp(1, 0, ref fadeSpeed, fadeTime));
+                text.color = new Color(1, 1, 1, fadeOutTimer / fadeTime);
             }
 
             if (bubble != null)
             {
-                bubble.color = new Color(1, 1, 1, Mathf.SmoothDamp(0, 0, ref fadeSpeed, fadeTime));
+                bubble.color = new Color(1, 1, 1, fadeOutTimer / fadeTime);
             }
 
             fadeOutTimer -= Time.deltaTime;

@@ -68,11 +68,7 @@ public class LevelController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The displayed count is only refreshed while at least one fragment is held.
-        if (collectedFragments.Count > 0)
-        {
-            fragmentsCollected = collectedFragments.Count;
-        }
+        fragmentsCollected = collectedFragments.Count;
 
         // go through all the collectables
         foreach (GameObject fragment in wildFragments)
