@@ -22,7 +22,7 @@ Console.WriteLine("Gate lit: " + level.GateLit);
 
 Host.Enter(level.darkFragment, level.player);
 Host.Frame();
-Console.WriteLine("Hit: player knocked back to " + level.player.GetComponent<Rigidbody>().velocity + ", invulnerable " + level.playerScript.invulnerable.ToString("F2") + " s");
+Console.WriteLine("Hit: player knocked back at " + level.player.GetComponent<Rigidbody>().velocity + ", invulnerable " + level.playerScript.invulnerable.ToString("F2") + " s");
 Console.WriteLine("HUD: " + level.hud.text + ", gate lit: " + level.GateLit);
 
 Host.Run(2.1f);

@@ -161,10 +161,10 @@ public class JobTests
         Level level = Level.Load(3, 3);
         Host.Frame();
         Assert.Equal("0 / 3", level.hud.text);
-        Image[] images = Object.FindObjectsOfType<Image>().Where(i => i.name.StartsWith("Image")).ToArray();
-        Assert.Equal(new[] { "Image1" }, images.Select(i => i.name));
+        string[] Shown() => Object.FindObjectsOfType<Image>().Select(i => i.name).Where(n => n.StartsWith("Image")).ToArray();
+        Assert.Equal(new[] { "Image1" }, Shown());
         Host.Run(0.6f);
-        Assert.Equal(new[] { "Image2" }, Object.FindObjectsOfType<Image>().Where(i => i.name.StartsWith("Image")).Select(i => i.name));
+        Assert.Equal(new[] { "Image2" }, Shown());
         Host.Enter(level.fragments[0], level.player);
         Host.Frame();
         Assert.Equal("1 / 3", level.hud.text);
