@@ -95,10 +95,8 @@ public class Collectable : MonoBehaviour
                 sound.playCollectSound();
 
                 controller.Collected(this.gameObject);
-                GameObject effect = collectEffect;
-                // The copy takes the position set on the referenced effect object.
+                GameObject effect = Instantiate(collectEffect);
                 effect.transform.position = transform.position;
-                Instantiate(effect);
             }
         }
     }

@@ -70,9 +70,8 @@ public class DarkFragment : MonoBehaviour
                 // on a component of the player object.
                 other.GetComponent<Player>().SendMessage("Damaged", gameObject);
                 controller.PlayerHit();
-                GameObject effect = hitEffect;
+                GameObject effect = Instantiate(hitEffect);
                 effect.transform.position = transform.position;
-                Instantiate(effect);
                 // Each hazard hits only once and is then removed.
                 Destroy(gameObject);
             }

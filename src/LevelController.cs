@@ -124,8 +124,6 @@ public class LevelController : MonoBehaviour
         {
             collectedEnough = true;
         }
-
-        collectedEnough = true;
     }
 
     //called from fragments when the player steps on them

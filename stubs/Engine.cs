@@ -42,7 +42,7 @@ namespace UnityEngine
             return GameObject.scene.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().ToArray();
         }
 
-        public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, new Quaternion());
+        public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, Quaternion.identity);
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {

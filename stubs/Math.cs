@@ -52,6 +52,8 @@ namespace UnityEngine
     {
         public float x, y, z, w;
 
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
         public Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
