@@ -31,18 +31,18 @@ public class LevelSceneManager : MonoBehaviour
     void Start()
     {
         // manualCanvas and splashCanvas must be assigned in the inspector, or this throws.
-        manualCanvas.gameObject.SetActive(false);
+        manualCanvas.SetActive(false);
     }
     public void ManualButtonClick()
     {
-        manualCanvas.gameObject.SetActive(true);
-        splashCanvas.gameObject.SetActive(false);
+        manualCanvas.SetActive(true);
+        splashCanvas.SetActive(false);
     }
 
     public void BackToMenu()
     {
-        manualCanvas.gameObject.SetActive(false);
-        splashCanvas.gameObject.SetActive(true);
+        manualCanvas.SetActive(false);
+        splashCanvas.SetActive(true);
     }
 
     // Update is called once per frame

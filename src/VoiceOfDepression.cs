@@ -36,7 +36,7 @@ public class VoiceOfDepression : MonoBehaviour
                 if (Projectiles[i] == null)
                 {
                     // Height is random between 10.5 and 39.2.
-                    Projectiles[i] = (GameObject)Instantiate(fakeFragprefab, new Vector3(37.8f, Random.Range(10.50f, 39.20f), 0), Quaternion.identity);
+                    Projectiles[i] = Instantiate(fakeFragprefab, new Vector3(37.8f, Random.Range(10.50f, 39.20f), 0), Quaternion.identity);
                 }
             }
         }

@@ -99,8 +99,6 @@ namespace UnityEngine
 
         public Transform transform => GetComponent<Transform>();
 
-        public GameObject gameObject => this;
-
         public void SetActive(bool value)
         {
             activeSelf = value;
