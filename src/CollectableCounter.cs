@@ -7,8 +7,8 @@ public class CollectableCounter : MonoBehaviour
     public float imageChangeInterval = 0.5f;
 
     TextMeshProUGUI countText;
-    int localCounter;
-    int remainingCounter;
+    int collectedCounter;
+    int totalCounter;
     int imagecounter;
 
     Image fragment1;
@@ -23,7 +23,7 @@ public class CollectableCounter : MonoBehaviour
         lvlController = FindObjectOfType<LevelController>();
         // These lookups happen once at Start, so the named UI objects must already exist and be
         // active then.
-        UpdateUI();
+        GetCountText();
         GetFragmentImages();
         nextImageTime = 0;
         imagecounter = 0;
@@ -31,13 +31,13 @@ public class CollectableCounter : MonoBehaviour
 
     void Update()
     {
-        localCounter = lvlController.fragmentsCollected;
-        remainingCounter = lvlController.fragmentsInScene;
+        collectedCounter = lvlController.fragmentsCollected;
+        totalCounter = lvlController.fragmentsInScene;
         DisplayCount();
         ChangeFragmentImages();
     }
 
-    void UpdateUI()
+    void GetCountText()
     {
         TextMeshProUGUI[] texts = GameObject.FindObjectsOfType<TextMeshProUGUI>();
 
@@ -55,7 +55,7 @@ public class CollectableCounter : MonoBehaviour
     {
         if (countText)
         {
-            countText.text = localCounter.ToString() + " / " + remainingCounter.ToString();
+            countText.text = collectedCounter.ToString() + " / " + totalCounter.ToString();
         }
     }
 

@@ -104,13 +104,13 @@ public class LevelController : MonoBehaviour
         {
             // find the fragment
             GameObject fragment = collectedFragments[i];
-            Collectable collection = fragment.GetComponent<Collectable>();
+            Collectable collectable = fragment.GetComponent<Collectable>();
             // move it to the player
             fragment.transform.position = player.transform.position;
             // reset component
-            collection.resetStartingPosition(player.transform.position);
+            collectable.resetStartingPosition(player.transform.position);
             // give them a new velocity - note: uses local min max set in inspector
-            collection.velocity = new Vector3(Random.Range(hitDropSpeedMin, hitDropSpeedMax), Random.Range(hitDropSpeedMin, hitDropSpeedMax));
+            collectable.velocity = new Vector3(Random.Range(hitDropSpeedMin, hitDropSpeedMax), Random.Range(hitDropSpeedMin, hitDropSpeedMax));
             // make sure it's active
             fragment.SetActive(true);
 
