@@ -7,7 +7,7 @@ public class MemoryOrder : MonoBehaviour
     [SerializeField] int orderLength = 4;
     [SerializeField] float showTime = 0.5f;
 
-    Color bright = new Color(1, 1, 1, 1);
+    Color bright = Color.white;
     Color dim = new Color(1, 1, 1, 0.3f);
 
     int[] order;

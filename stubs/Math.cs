@@ -74,6 +74,8 @@ namespace UnityEngine
             this.b = b;
             this.a = a;
         }
+
+        public static Color white => new Color(1, 1, 1, 1);
     }
 
     public static class Mathf
