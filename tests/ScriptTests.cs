@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 // The engine stand-in keeps one scene for the whole process.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class ScriptTests
 {
     static GameObject Make(string name, string tag = "Untagged")
     {
@@ -26,7 +26,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_MenuKeepsOneManagerShowsCanvasesQuitsAndLoadsScenes()
+    public void MenuKeepsOneManagerShowsCanvasesQuitsAndLoadsScenes()
     {
         Host.Reset("Menu", "Level1", "Level2");
         LevelSceneManager manager = Make("Manager").AddComponent<LevelSceneManager>();
@@ -56,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_J19_LevelStartCountsFragmentsAndLoopsItsMusic()
+    public void LevelStartCountsFragmentsAndLoopsItsMusic()
     {
         StringWriter log = new StringWriter();
         Console.SetOut(log);
@@ -69,7 +69,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_FragmentsFarFromThePlayerAreCulled()
+    public void FragmentsFarFromThePlayerAreCulled()
     {
         Level level = Level.Load(2, 2);
         level.fragments[1].transform.position = new Vector3(500, 2, 0);
@@ -83,7 +83,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_J19_CollectCountsHidesCopiesEffectAndCompletesOnce()
+    public void CollectCountsHidesCopiesEffectAndCompletesOnce()
     {
         Level level = Level.Load(3, 2);
         Host.Frame();
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_FragmentsJitterAroundTheirDriftingAnchorAndAnimateLater()
+    public void FragmentsJitterAroundTheirDriftingAnchorAndAnimateLater()
     {
         Level level = Level.Load(2, 2);
         level.fragments[0].transform.position = new Vector3(10, 5, 3);
@@ -126,7 +126,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_J18_HitDropsHeldFragmentsAndMakesThePlayerInvulnerable()
+    public void HitDropsHeldFragmentsAndMakesThePlayerInvulnerable()
     {
         Level level = Level.Load(3, 3);
         GameObject secondHazard = Object.Instantiate(level.darkFragment);
@@ -156,7 +156,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_HudShowsTheCountAndCyclesItsImages()
+    public void HudShowsTheCountAndCyclesItsImages()
     {
         Level level = Level.Load(3, 3);
         Host.Frame();
@@ -171,7 +171,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_GateLightsWithEnoughFragmentsAndLoadsTheNextLevelWithoutAGame()
+    public void GateLightsWithEnoughFragmentsAndLoadsTheNextLevelWithoutAGame()
     {
         Level level = Level.Load(2, 2);
         Host.Set(level.gate.GetComponent<Gate>(), "playGame", false);
@@ -189,7 +189,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_J9_MemoryGameFromTheGateLoadsTheNextSceneWhenRepeated()
+    public void MemoryGameFromTheGateLoadsTheNextSceneWhenRepeated()
     {
         Level level = Level.Load(1, 1);
         Host.Frame();
@@ -214,7 +214,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_HopeAppearsOnlyWhenEveryFragmentIsHeld()
+    public void HopeAppearsOnlyWhenEveryFragmentIsHeld()
     {
         Level level = Level.Load(2, 1);
         GameObject hope = Make("Hope");
@@ -230,7 +230,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_BridgeBreaksAfterThePlayersTotalStay()
+    public void BridgeBreaksAfterThePlayersTotalStay()
     {
         Host.Reset();
         GameObject bridge = Make("Bridge");
@@ -254,7 +254,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_CamerasFollowThePlayerFasterWhenItIsFast()
+    public void CamerasFollowThePlayerFasterWhenItIsFast()
     {
         Level level = Level.Load(1, 1);
         GameObject[] cameras = { Make("Camera"), Make("Camera2") };
@@ -272,7 +272,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_PlayerEnteringFillsEmptyDecoySlotsThatThenFly()
+    public void PlayerEnteringFillsEmptyDecoySlotsThatThenFly()
     {
         Host.Reset();
         GameObject prefab = Host.Prefab("FakeFragment");
@@ -293,7 +293,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_TextTriggerFadesInOnceThenOutAndCanBeDeactivated()
+    public void TextTriggerFadesInOnceThenOutAndCanBeDeactivated()
     {
         Host.Reset();
         GameObject text = Make("Text");
@@ -317,7 +317,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_QuoteFadesInWaitsAndFadesOut()
+    public void QuoteFadesInWaitsAndFadesOut()
     {
         Host.Reset();
         GameObject quote = Make("Quote");
@@ -339,7 +339,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_DropdownChoiceSetsTheSkybox()
+    public void DropdownChoiceSetsTheSkybox()
     {
         Host.Reset();
         GameObject menu = Make("SkyboxDropdown");
@@ -353,7 +353,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_TextFixerPutsItsMeshOnTheTextLayer()
+    public void TextFixerPutsItsMeshOnTheTextLayer()
     {
         Host.Reset();
         GameObject text = Make("Text");
@@ -364,7 +364,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_PlayerMovesAndJumpsByInputUntilInputIsOff()
+    public void PlayerMovesAndJumpsByInputUntilInputIsOff()
     {
         Level level = Level.Load(1, 1);
         Rigidbody body = level.player.GetComponent<Rigidbody>();
